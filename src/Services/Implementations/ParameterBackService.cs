@@ -449,9 +449,9 @@ namespace BlazorParameter.Back.Services.Implementations
             {
                 throw new ParametrableConfigurationException("Impossible de supprimer une entité sans avoir chargé l'assembly de l'implémentaition de son DataChecker");
             }
-            // The checker is asked with null rather than a list of ids. The delete is refused when
-            // entityId appears in what it returns.
-            if ((await cheker.GetNonDeletable(null)).Any(e => e == entityId))
+            // The checker is asked about entityId alone. The delete is refused when entityId
+            // appears in what it returns.
+            if ((await cheker.GetNonDeletable(new List<string> { entityId })).Any(e => e == entityId))
             {
                 throw new ParametrableDeleteException("Impossible de supprimer l'élément");
             }

@@ -1,6 +1,6 @@
 using BlazorParameter.Commons.DataObjects;
 using BlazorParameter.Commons.Interfaces;
-using Privivio.Data.Models;
+using Nabu.Data.Models;
 using System;
 using System.Collections.Generic;
 using System.Security.Claims;

@@ -1,4 +1,4 @@
-using Privivio.Data.Models;
+using Nabu.Data.Models;
 using System;
 using System.IO;
 using System.Security.Claims;

@@ -1,0 +1,5 @@
+namespace BlazorParameter.Commons.DataObjects;
+public class ParameterEntitiesData<T>
+{
+    public List<ParameterEntityData<T>> Datas { get; set; } = new();
+}

@@ -1,0 +1,6 @@
+namespace BlazorParameter.Commons.Enums;
+public enum EParameterDisplayType
+{
+    Text,
+    Document
+}

@@ -1,0 +1,7 @@
+namespace BlazorParameter.Commons.Enums;
+public enum EParameterType
+{
+    Text,
+    Select,
+    MultiSelect
+}

@@ -1,0 +1,7 @@
+namespace BlazorParameter.Commons.Exceptions;
+public class ParametrableConfigurationException : Exception
+{
+    public ParametrableConfigurationException(string message) : base(message)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace BlazorParameter.Commons.Exceptions;
+public class ParametrableRequiredException : Exception
+{
+    public ParametrableRequiredException(string message) : base(message)
+    {
+    }
+}
