@@ -42,8 +42,7 @@ namespace BlazorParameter.Back.Services.Implementations
                 // The specification is built inside the try, so a faulty filter is logged as well
                 // as rethrown.
                 Specification<TEntity> specification = filter.GetSpecification();
-                IEnumerable<TApiData> elements = await dao.SelectAsync<TEntity, TApiData>(specification);
-                return elements;
+                return await dao.SelectAsync<TEntity, TApiData>(specification);
             }
             catch (Exception ex)
             {
@@ -63,8 +62,7 @@ namespace BlazorParameter.Back.Services.Implementations
             try
             {
                 Specification<TEntity> specification = filter.GetSpecification();
-                IEnumerable<TContextApiData> elements = await dao.SelectAsync<TEntity, TContextApiData, TContext>(specification, mapperContext);
-                return elements;
+                return await dao.SelectAsync<TEntity, TContextApiData, TContext>(specification, mapperContext);
             }
             catch (Exception ex)
             {
@@ -103,8 +101,7 @@ namespace BlazorParameter.Back.Services.Implementations
                 // specification returned by the filter, so any caller reusing it sees paging
                 // disabled.
                 specification.IsPagingEnabled = false;
-                int total = await dao.CountAsync<TEntity>(specification);
-                return total;
+                return await dao.CountAsync<TEntity>(specification);
             }
             catch (Exception ex)
             {
