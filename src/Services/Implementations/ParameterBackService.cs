@@ -36,17 +36,17 @@ namespace BlazorParameter.Back.Services.Implementations
         /// the given type. The types are what tell the string-based overload apart from the generic
         /// one of the same name. Throws if nothing matches.
         /// </summary>
-        private MethodInfo GetGenericMethodInfo(Type type, string methodId, Type[] types = null)
+        private MethodInfo GetGenericMethodInfo(Type type, string methodName, Type[] types = null)
         {
 
             if (types == null)
-                types = new Type[0];
-            var methods = GetType()
-                .GetMethod(methodId, BindingFlags.Instance | BindingFlags.Public, null, types, null)
+                types = Type.EmptyTypes;
+            var method = GetType()
+                .GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public, null, types, null)
                     ?.MakeGenericMethod(type);
-            if (methods == null)
+            if (method == null)
                 throw new Exception("Erreur interne lors de la récupération d'une methodInfo.");
-            return methods;
+            return method;
         }
 
         public ParameterHeaderData GetParameterHeader(string entityTypeFullName, string AssemblyName, ClaimsPrincipal identifiant = null)
@@ -72,14 +72,14 @@ namespace BlazorParameter.Back.Services.Implementations
         /// </summary>
         public async Task<ParameterEntitiesData<T>> GetParameterEntities<T>(ClaimsPrincipal identifiant = null) where T : class, IParametrable, new()
         {
-            var entities = new List<PropertyEditAttribute>();
+            var editAttributes = new List<PropertyEditAttribute>();
             var properties = typeof(T).GetProperties();
             foreach (var property in properties)
             {
                 var editAttribute = property.GetCustomAttribute<ParameterEditAttribute>();
                 if (editAttribute != null)
                 {
-                    entities.Add(new PropertyEditAttribute
+                    editAttributes.Add(new PropertyEditAttribute
                     {
                         PropertyInfo = property,
                         EditAttribute = editAttribute
@@ -109,7 +109,7 @@ namespace BlazorParameter.Back.Services.Implementations
                     cantRemove = await dataChecker.GetNonDeletable(data.Select(e => e.Id).ToList());
                 }
 
-                return await Build(data, cantRemove ?? new(), entities);
+                return await Build(data, cantRemove ?? new(), editAttributes);
             }
             finally
             {
@@ -143,9 +143,9 @@ namespace BlazorParameter.Back.Services.Implementations
                         var propertyInfo = attach?.GetType().GetProperties().FirstOrDefault(p => p.Name == editAttribute.EditAttribute.EntityPropertyName);
                         // A null linked object or a missing property on it yields "" instead of
                         // failing. A missing EntityAttributeName property on T does throw.
-                        var val2 = propertyInfo != null ? propertyInfo.GetValue(attach) : "";
+                        var foreignValue = propertyInfo != null ? propertyInfo.GetValue(attach) : "";
                         // Dictionary.Add throws if two select columns share a DisplayName.
-                        dictionnary.Add(editAttribute.EditAttribute.DisplayName, val2?.ToString() ?? "");
+                        dictionnary.Add(editAttribute.EditAttribute.DisplayName, foreignValue?.ToString() ?? "");
                     }
                 }
                 data.Datas.Add(new ParameterEntityData<T>
@@ -191,8 +191,7 @@ namespace BlazorParameter.Back.Services.Implementations
         /// </summary>
         public async Task<Dictionary<string, string>> GetSelectValues2<T>(string propertyName, ClaimsPrincipal? identifiant = null) where T : class, IEntity, new()
         {
-            var spec = new Specification<T> { };
-            var datas = await _dao.ListAsync(spec);
+            var datas = await _dao.ListAsync(new Specification<T>());
             var dictionnary = new Dictionary<string, string>();
             var prop = typeof(T).GetProperty(propertyName);
             if (prop == null)
@@ -304,13 +303,13 @@ namespace BlazorParameter.Back.Services.Implementations
             var propertiesParameterEdit = type.GetProperties().Where(p => p.GetCustomAttributes<ParameterEditAttribute>().Any());
             foreach (var pro in propertiesParameterEdit)
             {
-                var editAttribute = pro?.GetCustomAttribute<ParameterEditAttribute>();
+                var editAttribute = pro.GetCustomAttribute<ParameterEditAttribute>();
                 if (editAttribute != null)
                 {
-                    var docTypeAttribute = pro?.GetCustomAttribute<ParameterDocTypeAttribute>();
+                    var docTypeAttribute = pro.GetCustomAttribute<ParameterDocTypeAttribute>();
                     // "*" is used when no document types are declared for the column.
                     var docTypes = docTypeAttribute != null ? string.Join(",", docTypeAttribute.Types) : "*";
-                    var required = pro?.GetCustomAttribute<ParameterRequiredAttribute>() != null;
+                    var required = pro.GetCustomAttribute<ParameterRequiredAttribute>() != null;
                     parameterHeaderData.EntityHeaders.Add(new ParameterHeaderData.ParameterHeaderColumn
                     {
                         EParameterDisplayType = editAttribute.EParameterDisplayType,
@@ -393,11 +392,10 @@ namespace BlazorParameter.Back.Services.Implementations
                 {
                     // Only header properties are copied onto the stored record, so properties
                     // without ParameterEditAttribute keep their stored values.
-                    var propertiesModifiableType = typeof(T);
-                    var headersModifiable = GetParameterHeader(propertiesModifiableType).EntityHeaders;
+                    var headersModifiable = GetParameterHeader(typeof(T)).EntityHeaders;
                     foreach (var header in headersModifiable)
                     {
-                        var propertyInfo = propertiesModifiableType.GetProperty(header.PropertyName);
+                        var propertyInfo = typeof(T).GetProperty(header.PropertyName);
                         var newVal = propertyInfo?.GetValue(data);
                         if (propertyInfo == null)
                             continue;
@@ -444,14 +442,14 @@ namespace BlazorParameter.Back.Services.Implementations
         {
             // The checker comes from the root provider, and its absence stops the delete, unlike
             // the listing, which treats a missing checker as "all deletable".
-            var cheker = _serviceProvider.GetService<IDataChecker<T>>();
-            if (cheker == null)
+            var checker = _serviceProvider.GetService<IDataChecker<T>>();
+            if (checker == null)
             {
                 throw new ParametrableConfigurationException("Impossible de supprimer une entité sans avoir chargé l'assembly de l'implémentaition de son DataChecker");
             }
             // The checker is asked about entityId alone. The delete is refused when entityId
             // appears in what it returns.
-            if ((await cheker.GetNonDeletable(new List<string> { entityId })).Any(e => e == entityId))
+            if ((await checker.GetNonDeletable(new List<string> { entityId })).Any(e => e == entityId))
             {
                 throw new ParametrableDeleteException("Impossible de supprimer l'élément");
             }
